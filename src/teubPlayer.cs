@@ -106,8 +106,7 @@ public class teubPlayer : MonoBehaviour {
 		// Uses grounded from the previous step, so the bounce comes one physics step after
 		// landing.
 		if(grounded){
-			Vector2 v1 = new Vector2(0, jumpPower);
-			rigid.AddForce(v1);
+			rigid.AddForce(new Vector2(0, jumpPower));
 			animator.SetBool ("isSol", true);
 			StartCoroutine (solAnim ());
 
