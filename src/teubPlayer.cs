@@ -96,7 +96,7 @@ public class teubPlayer : MonoBehaviour {
 				rigid.AddForce(Vector2.right * -speed);
 				marche = false;
 				isMarcheGauche = true;
-			}else if(!Input.GetKey("left") || !Input.GetKey("left")){
+			}else{
 				marche = false;
 				isMarcheGauche = false;
 			}
